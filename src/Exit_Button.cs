@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class Exit_Button : MonoBehaviour {
+
+	void OnClick() {
+		Application.Quit();
+	}
+}

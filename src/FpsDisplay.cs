@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// Component with no behaviour.
+/// </summary>
+public class FpsDisplay : MonoBehaviour {}

@@ -1,0 +1,7 @@
+using System;
+
+/// <summary>
+/// Marker attribute with no members.
+/// </summary>
+public class UnSubscribe : Attribute
+{}
