@@ -13,6 +13,15 @@ public class LevelStatisticsManager : MonoBehaviour
     public AchievementsManager achievementsManager;
     public List<string> levels = new List<string>();
 
+    /// <summary>
+    /// Field numbers of a level record, as ReadStatisticField counts them.
+    /// </summary>
+    public static class StatisticsMap
+    {
+        public const int Stars = StaticValues.fieldPositionStars;
+        public const int Deaths = StaticValues.fieldPositionDeaths;
+    }
+
     void Awake() 
     {   
         // Persists across scenes, so the level list is built once and scene changes are handled in

@@ -60,6 +60,8 @@ public class MenuActivation : MonoBehaviour
 
         optionsMenu.SetActive(false); //initially deactivated
         avoidDeathMenu.SetActive(false);
+        incentiveAd.SetActive(false);
+        incentiveAdDone.SetActive(false);
     }
 
 	// For Every Play Clip Completion
