@@ -275,7 +275,7 @@ public static class Scenes
 		settings.clampedVelocity = true;
 		settings.maxVelocityMagnitude = 20;
 
-		Bender<MomentumBender>("MomentumBender", 0, -20);
+		Bender<MomentumBender>("MomentumBender", 5, -20);
 		Bender<Push_PullBender>("Push_PullBender", 10, -40);
 		Bender<SwingBender>("SwingBender", -10, -50).coolDown = 1;
 		GameObject directionalParent = Make("DirectionalParent", null, 5, -10);

@@ -105,11 +105,11 @@ public class SwingBender : BaseBender {
 			direction = 1;
 		if (angleFirstFrame >= angleSecondFrame)
 			direction = -1;
-		// These two checks cover the angle wrapping past 180, where comparing raw values gives the
-		// wrong sign; they come last so they win.
-		if (angleFirstFrame > 180 && angleSecondFrame < 180)
+		// These two checks cover the angle wrapping past 360 to 0 (a jump of over 180), where
+		// comparing raw values gives the wrong sign; they come last so they win.
+		if (angleFirstFrame - angleSecondFrame > 180)
 			direction = 1;
-		if (angleFirstFrame < 180 && angleSecondFrame > 180)
+		if (angleSecondFrame - angleFirstFrame > 180)
 			direction = -1;
 		ball.rigidbody2D.AddForce(new Vector2(Mathf.Cos(DirPerpToMotion()), Mathf.Sin(DirPerpToMotion())) * direction * forceToApply);
 		soundEffects.PlayClipAlternative();
