@@ -150,10 +150,10 @@ public static class Scenes
 
 		Label("LoadingScreen", null, "Loading").AddComponent<LoadingScreen>();
 		TVEffect title = Make("Title", null, 0, 3).AddComponent<TVEffect>();
-		title.endingPos = new Vector2(0, 4);
+		title.endingPos = new Vector2(0, 6);
 		title.orientation = Vector2.up;
 		title.direction = 1;
-		title.speed = 1;
+		title.speed = 2;
 		TranslatingInterfaceObjects banner = Make("Banner", null, 0, -3).AddComponent<TranslatingInterfaceObjects>();
 		banner.camera = camera.GetComponent<Camera>();
 		banner.endingPos = new Vector2(320, 200);
