@@ -279,8 +279,8 @@ public static class Scenes
 		Bender<Push_PullBender>("Push_PullBender", 10, -40);
 		Bender<SwingBender>("SwingBender", -10, -50).coolDown = 1;
 		GameObject directionalParent = Make("DirectionalParent", null, 5, -10);
-		directionalParent.transform.eulerAngles = new Vector3(0, 0, 90);
 		DirectionalBender directional = Bender<DirectionalBender>("DirectionalBender", 0, 0, directionalParent.transform);
+		directionalParent.transform.eulerAngles = new Vector3(0, 0, 90);
 		directional.force = 500;
 		AntiGravBubble bubble = Make("AntiGravBubble", directional.transform).AddComponent<AntiGravBubble>();
 		bubble.XscaleTarget = 1.5f;

@@ -193,20 +193,6 @@ public class MenuTests : Play
 		Assert.Equal(1f, Time.timeScale);
 	}
 
-	/// <summary>The highest value seen over the frames, and the lowest seen after it.</summary>
-	static (float top, float lowAfterTop) Track(System.Func<float> value, float seconds)
-	{
-		float top = float.MinValue, low = float.MaxValue;
-		for (int i = 0; i < seconds / Engine.step; i++)
-		{
-			Host.Run(Engine.step);
-			float v = value();
-			if (v > top) top = low = v;
-			else low = System.Math.Min(low, v);
-		}
-		return (top, low);
-	}
-
 	[Fact]
 	public void M11_MenuDecorationMovesToItsEndAndBack()
 	{

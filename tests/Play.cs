@@ -56,5 +56,17 @@ public abstract class Play : IDisposable
 	protected static string HitWall() =>
 		Host.Command("hit " + (Find("Ball").transform.position.x + 1) + " " + Find("Ball").transform.position.y);
 
-	protected static string Shown(string screen) => string.Join("\n", screen.Split('\n').Where(l => l.StartsWith("shown: ")));
+	/// <summary>The highest value seen over the frames, and the lowest seen after it.</summary>
+	protected static (float top, float lowAfterTop) Track(System.Func<float> value, float seconds)
+	{
+		float top = float.MinValue, low = float.MaxValue;
+		for (int i = 0; i < seconds / Engine.step; i++)
+		{
+			Host.Run(Engine.step);
+			float v = value();
+			if (v > top) top = low = v;
+			else low = System.Math.Min(low, v);
+		}
+		return (top, low);
+	}
 }
