@@ -76,6 +76,7 @@ public class LevelTests : Play
 	public void L3_TheFourthHitOrLeavingTheFieldKillsAndResetsTheBall()
 	{
 		Level(1);
+		Everyplay.StartRecording();
 		for (int i = 0; i < 3; i++) HitWall();
 		Touch(BallAt + new Vector2(1, 0));
 		Host.Run(0.25f);
@@ -86,6 +87,8 @@ public class LevelTests : Play
 		Assert.Equal(4, Ball.currentLife);
 		Assert.Equal("1", Get<UILabel>("StatsBar/Deaths").text);
 		Assert.Equal(1, PlayerPrefs.GetInt("deathAdsCounter"));
+		Assert.Contains("everyplay recording stopped", Engine.shown);
+		Assert.True(Everyplay.IsRecording());
 		Host.Run(1.1f);
 		Assert.False(Body.isKinematic);
 
@@ -179,6 +182,22 @@ public class LevelTests : Play
 		Do("click InterfaceAd/No");
 		Assert.Equal(0, Application.loadedLevel);
 		Assert.Equal("6 1 3 0 ", PlayerPrefs.GetString("level_6"));
+	}
+
+	[Fact]
+	public void AchievementsUnlockWhenEveryLevelHasAStarThenAllThree()
+	{
+		for (int i = 2; i <= 6; i++) PlayerPrefs.SetString("level_" + i, i + " 1 3 0 ");
+		Level(1);
+		HitWall();
+		HitWall();
+		Do("enter Objective", "click NextLevel");
+		Assert.Equal(1, PlayerPrefs.GetInt("Achievement_2"));
+		Assert.Equal(0, PlayerPrefs.GetInt("Achievement_3"));
+
+		Level(1);
+		Do("enter Objective", "click NextLevel");
+		Assert.Equal(1, PlayerPrefs.GetInt("Achievement_3"));
 	}
 
 	[Fact]

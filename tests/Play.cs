@@ -48,7 +48,9 @@ public abstract class Play : IDisposable
 		PlayerPrefs.SetInt("Gems", gems);
 		PlayerPrefs.Save();
 		Start();
-		Do("click Play", "click Level_" + n, "wait 3");
+		Do("click Play");
+		if (Find("Level_" + n) == null) Do("click Previous");
+		Do("click Level_" + n, "wait 3");
 		Assert.Equal(n, Application.loadedLevel);
 	}
 

@@ -64,8 +64,6 @@ namespace UnityEngine
 		public void SetInteger(int id, int value) => values[id] = value;
 		public void SetBool(int id, bool value) => values[id] = value;
 		public void SetTrigger(int id) => values[id] = true;
-		public int GetInteger(int id) => values.TryGetValue(id, out object v) ? (int)v : 0;
-		public bool GetBool(int id) => values.TryGetValue(id, out object v) && (bool)v;
 	}
 
 	/// <summary>A placeholder clip: a name and a length in seconds, no sound.</summary>
