@@ -56,13 +56,19 @@ public class BenderTests : Play
 		Assert.Null(Find("Push_PullBender/Ray"));
 	}
 
-	[Fact]
-	public void L12_SwingHangsFlingsOnceWithinTheCoolDownAndDetaches()
+	/// <summary>Opens level 1 and hangs the falling ball on the swing bender.</summary>
+	void HangOnSwing()
 	{
 		Level(1);
 		Do("enter SwingBender/Range");
 		EasyTouch.Touch(0, true);
 		Host.Run(Engine.step);
+	}
+
+	[Fact]
+	public void L12_SwingHangsFlingsOnceWithinTheCoolDownAndDetaches()
+	{
+		HangOnSwing();
 		SpringJoint2D joint = Get<SpringJoint2D>("SwingBender");
 		Assert.Same(Body, joint.connectedBody);
 		Assert.Equal(Vector2.Distance(BallAt, Find("SwingBender").transform.position), joint.distance, 3);
@@ -118,10 +124,7 @@ public class BenderTests : Play
 	[Fact]
 	public void SwingFlingFollowsTheMotionPastTheLeftHorizontalAndAcrossTheWrap()
 	{
-		Level(1);
-		Do("enter SwingBender/Range");
-		EasyTouch.Touch(0, true);
-		Host.Run(Engine.step);
+		HangOnSwing();
 		Vector2 bender = Find("SwingBender").transform.position;
 
 		// Falling past the left horizontal (angle 179.6 to 180.6): pushed on downward.
