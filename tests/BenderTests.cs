@@ -18,6 +18,7 @@ public class BenderTests : Play
 		float keptX = Body.velocity.x;
 		Assert.True(keptX < 0);
 
+		// The speed cap may trim the velocity in the catching frame.
 		EasyTouch.Touch(0, true);
 		Host.Run(Engine.step);
 		Assert.Equal(Vector2.zero, Body.velocity);
@@ -32,7 +33,7 @@ public class BenderTests : Play
 
 		EasyTouch.Touch(0, false);
 		Host.Run(Engine.step);
-		Assert.Equal(-keptX, Body.velocity.x, 1);
+		Assert.Equal(-keptX, Body.velocity.x, 0.05f);
 		Assert.Equal(1f, Body.gravityScale);
 		Assert.False(Find("Ball").collider2D.isTrigger);
 		Assert.Null(Find("MomentumBender/Ray"));
