@@ -50,7 +50,8 @@ public class LevelExtrasTests : Play
 
 		MovingClouds cloud = graphics.First(t => t.name == "Cloud(Clone)").GetComponent<MovingClouds>();
 		float direction = cloud.direction;
-		float x = cloud.transform.position.x;
+		cloud.transform.position = new Vector3(0, cloud.transform.position.y, 0);
+		float x = 0;
 		Host.Run(0.1f);
 		Assert.Equal(direction > 0, cloud.transform.position.x > x);
 		cloud.transform.position = new Vector3(direction * 24.3f, cloud.transform.position.y, 0);
