@@ -61,12 +61,7 @@ public static class Host
 			case "hit":
 				if (ball == null) return "cannot hit: no ball in this scene";
 				if (w.Length != 3 || !float.TryParse(w[1], out float x) || !float.TryParse(w[2], out float y)) return "usage: hit X Y";
-				var contact = new Collision2D
-				{
-					gameObject = GameObject.FindGameObjectWithTag(StaticValues.wall),
-					contacts = new[] { new ContactPoint2D { point = new Vector2(x, y) } }
-				};
-				Engine.SendMessage(ball, "OnCollisionEnter2D", contact);
+				Hit(ball, new Vector2(x, y));
 				return null;
 			case "wait":
 				if (w.Length != 2 || !float.TryParse(w[1], out float seconds) || seconds < 0) return "usage: wait SECONDS";
@@ -77,6 +72,17 @@ public static class Host
 				return null;
 		}
 		return "unknown command: " + string.Join(" ", w);
+	}
+
+	/// <summary>The ball touches a wall at the point, as the physics engine reports a contact.</summary>
+	public static void Hit(GameObject ball, Vector2 point)
+	{
+		var contact = new Collision2D
+		{
+			gameObject = GameObject.FindGameObjectWithTag(StaticValues.wall),
+			contacts = new[] { new ContactPoint2D { point = point } }
+		};
+		Engine.SendMessage(ball, "OnCollisionEnter2D", contact);
 	}
 
 	static string Path(GameObject go) =>

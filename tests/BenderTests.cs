@@ -4,7 +4,6 @@ using Xunit;
 public class BenderTests : Play
 {
 	static ConnectionReceiver Receiver => Get<ConnectionReceiver>("Ball");
-	static Vector2 BallAt => Find("Ball").transform.position;
 	static Vector2 ToBender(string bender) => (Vector2)Find(bender).transform.position - BallAt;
 	static float Dot(Vector2 a, Vector2 b) => a.x * b.x + a.y * b.y;
 

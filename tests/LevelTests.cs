@@ -6,7 +6,6 @@ public class LevelTests : Play
 {
 	static int FullStars(string row) => FullStars(Find(row).transform);
 	static int FullStars(Transform row) => row.Cast<Transform>().Count(s => s.GetComponent<UI2DSprite>().sprite2D.name == "starFull");
-	static Vector2 BallAt => Find("Ball").transform.position;
 	static MenuActivation Menus => Get<MenuActivation>("LevelManager");
 
 	/// <summary>What the incentive popup's No button runs after closing it.</summary>
@@ -16,12 +15,6 @@ public class LevelTests : Play
 		string action = Get<UIButton>("InterfaceAd/No").onClick[1].methodName;
 		Menus.ToggleIncentiveMenu();
 		return action;
-	}
-
-	static void Touch(Vector2 point)
-	{
-		var contact = new Collision2D { gameObject = Find("WallLeft"), contacts = new[] { new ContactPoint2D { point = point } } };
-		Engine.SendMessage(Find("Ball"), "OnCollisionEnter2D", contact);
 	}
 
 	/// <summary>Opens level 1 with the given ad counter, gems and record, and takes three lives.</summary>
@@ -53,8 +46,8 @@ public class LevelTests : Play
 	{
 		Level(1);
 		Vector2 above = BallAt + new Vector2(0, 1);
-		Touch(above);
-		Touch(above);
+		Host.Hit(Find("Ball"), above);
+		Host.Hit(Find("Ball"), above);
 		Assert.Equal(3, Ball.currentLife);
 		Transform splash = Find("HitSplash").transform;
 		Assert.Equal(above, (Vector2)splash.position);
@@ -78,7 +71,7 @@ public class LevelTests : Play
 		Level(1);
 		Everyplay.StartRecording();
 		for (int i = 0; i < 3; i++) HitWall();
-		Touch(BallAt + new Vector2(1, 0));
+		Host.Hit(Find("Ball"), BallAt + new Vector2(1, 0));
 		Host.Run(0.25f);
 		Assert.True(Body.isKinematic);
 		Assert.Equal(0, Ball.numberOfDeaths);

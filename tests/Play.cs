@@ -35,6 +35,7 @@ public abstract class Play : IDisposable
 	protected static T Get<T>(string name) where T : class => GameObject.Find(name).GetComponent<T>();
 	protected static BallLife Ball => Get<BallLife>("Ball");
 	protected static Rigidbody2D Body => Find("Ball").rigidbody2D;
+	protected static Vector2 BallAt => Find("Ball").transform.position;
 	protected static bool Clickable(string name) => Find(name)?.collider.enabled == true;
 
 	/// <summary>Saves progress (levels 1..n open, tutorials seen unless asked), restarts and
@@ -56,7 +57,7 @@ public abstract class Play : IDisposable
 
 	/// <summary>The ball touches the wall beside it, on its right (a bouncing angle).</summary>
 	protected static string HitWall() =>
-		Host.Command("hit " + (Find("Ball").transform.position.x + 1) + " " + Find("Ball").transform.position.y);
+		Host.Command("hit " + (BallAt.x + 1) + " " + BallAt.y);
 
 	/// <summary>The highest value seen over the frames, and the lowest seen after it.</summary>
 	protected static (float top, float lowAfterTop) Track(System.Func<float> value, float seconds)
