@@ -26,7 +26,9 @@ public static class Host
 	/// <summary>Does one command and 0.5 s of frames; returns why it could not, if so, and the screen.</summary>
 	public static string Command(string line)
 	{
-		string error = Do(line.Split(' ', StringSplitOptions.RemoveEmptyEntries));
+		string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		if (words is ["look"]) return Look();
+		string error = Do(words);
 		if (error == null) Run(commandSeconds);
 		return (error == null ? "" : error + "\n") + Screen();
 	}
@@ -87,6 +89,19 @@ public static class Host
 
 	static string Path(GameObject go) =>
 		go.transform.parent == null ? go.name : Path(go.transform.parent.gameObject) + "/" + go.name;
+
+	/// <summary>The world sprites: every active object with a SpriteRenderer, as it stands.</summary>
+	static string Look()
+	{
+		var look = new StringBuilder();
+		foreach (GameObject go in Engine.Objects)
+		{
+			SpriteRenderer renderer = go.GetComponent<SpriteRenderer>();
+			if (renderer != null) look.AppendLine("  world " + Path(go) + ": " + (renderer.sprite ? renderer.sprite.name : "none") + " at " + (Vector2)go.transform.position
+				+ ", angle " + go.transform.eulerAngles.z.ToString("0.##") + ", scale " + go.transform.localScale.x.ToString("0.##"));
+		}
+		return look.ToString();
+	}
 
 	public static string Screen()
 	{

@@ -68,6 +68,7 @@ public static class Scenes
 	{
 		GameObject go = Button(name, parent);
 		go.AddComponent<UIButtonColor>();
+		if (typeof(T) == typeof(EnableEveryplay)) go.GetComponent<UILabel>().color = Color.black;
 		return go.AddComponent<T>();
 	}
 
@@ -84,11 +85,14 @@ public static class Scenes
 		for (int i = 0; i < 3; i++) manager.aSourcePool.Add(Make("Pool" + i, manager.transform).AddComponent<AudioSource>());
 		manager.ballAudioSource = Make("BallSource", manager.transform).AddComponent<AudioSource>();
 		manager.benderAudioSource = Make("BenderSource", manager.transform).AddComponent<AudioSource>();
+		manager.aSourcePool.Add(manager.ballAudioSource);
+		manager.aSourcePool.Add(manager.benderAudioSource);
 	}
 
-	static GameObject Prefab(string name, string sprite)
+	static GameObject Prefab(string name, string sprite) => Drawn(Make(name), sprite);
+
+	static GameObject Drawn(GameObject go, string sprite)
 	{
-		GameObject go = Make(name);
 		go.AddComponent<SpriteRenderer>().sprite = new Sprite(sprite);
 		return go;
 	}
@@ -149,12 +153,12 @@ public static class Scenes
 		Navigation(Button("Back", levelsPanel.transform), main, null, true, 1);
 
 		Label("LoadingScreen", null, "Loading").AddComponent<LoadingScreen>();
-		TVEffect title = Make("Title", null, 0, 3).AddComponent<TVEffect>();
+		TVEffect title = Drawn(Make("Title", null, 0, 3), "title").AddComponent<TVEffect>();
 		title.endingPos = new Vector2(0, 6);
 		title.orientation = Vector2.up;
 		title.direction = 1;
 		title.speed = 2;
-		TranslatingInterfaceObjects banner = Make("Banner", null, 0, -3).AddComponent<TranslatingInterfaceObjects>();
+		TranslatingInterfaceObjects banner = Drawn(Make("Banner", null, 0, -3), "banner").AddComponent<TranslatingInterfaceObjects>();
 		banner.camera = camera.GetComponent<Camera>();
 		banner.endingPos = new Vector2(320, 200);
 		banner.speed = 60;
@@ -171,8 +175,8 @@ public static class Scenes
 		if (typeof(T) == typeof(SwingBender)) go.AddComponent<SpringJoint2D>();
 		if (typeof(T) != typeof(DirectionalBender))
 		{
-			Hidden(Make(StaticValues.ray, go.transform)).AddComponent<BenderRay>();
-			Hidden(Make(StaticValues.activationGlow, go.transform)).AddComponent<ActivationGlow>();
+			Drawn(Hidden(Make(StaticValues.ray, go.transform)), "ray").AddComponent<BenderRay>();
+			Drawn(Hidden(Make(StaticValues.activationGlow, go.transform)), "glow").AddComponent<ActivationGlow>();
 			GameObject range = Make("Range", go.transform);
 			range.AddComponent<Collider2D>().isTrigger = true;
 			range.AddComponent<ProximityDetector>();
@@ -193,7 +197,7 @@ public static class Scenes
 		camera.AddComponent<CameraMovement>();
 		Make("WallLeft", null, -20, -30, StaticValues.wall).AddComponent<Collider2D>();
 		Make("WallRight", null, 20, -60, StaticValues.wall).AddComponent<Collider2D>();
-		GameObject splash = Make(StaticValues.splash);
+		GameObject splash = Drawn(Make(StaticValues.splash), "splash");
 		splash.AddComponent<Animator>();
 		splash.AddComponent<HitSplash>();
 
@@ -282,16 +286,16 @@ public static class Scenes
 		DirectionalBender directional = Bender<DirectionalBender>("DirectionalBender", 0, 0, directionalParent.transform);
 		directionalParent.transform.eulerAngles = new Vector3(0, 0, 90);
 		directional.force = 500;
-		AntiGravBubble bubble = Make("AntiGravBubble", directional.transform).AddComponent<AntiGravBubble>();
+		AntiGravBubble bubble = Drawn(Make("AntiGravBubble", directional.transform), "bubble").AddComponent<AntiGravBubble>();
 		bubble.XscaleTarget = 1.5f;
 		bubble.stepPulse = 1;
 
-		TranslatingPlanks plank = Make("Plank", null, -5, -70).AddComponent<TranslatingPlanks>();
+		TranslatingPlanks plank = Drawn(Make("Plank", null, -5, -70), "plank").AddComponent<TranslatingPlanks>();
 		plank.endingPos = new Vector2(5, -70);
 		plank.orientation = Vector2.right;
 		plank.direction = 1;
 		plank.speed = 4;
-		GameObject objective = Make("Objective", null, 0, -90);
+		GameObject objective = Drawn(Make("Objective", null, 0, -90), "objective");
 		objective.AddComponent<Collider2D>().isTrigger = true;
 		objective.AddComponent<EndObjective>();
 

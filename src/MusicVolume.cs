@@ -14,8 +14,8 @@ public class MusicVolume : MonoBehaviour
         label = GetComponent<UILabel>();
         buttonColor = GetComponent<UIButtonColor>();
 
-        // A missing key reads as 0, so sound starts shown as off until the volume is saved.
-        if (PlayerPrefs.GetFloat("VolumeMusic") == 0) // If volume is turned off
+        // A missing key counts as on, as AudioManager then writes the default volume.
+        if (PlayerPrefs.HasKey("VolumeMusic") && PlayerPrefs.GetFloat("VolumeMusic") == 0) // If volume is turned off
         {
             label.color = Color.black;
             buttonColor.defaultColor = Color.black;

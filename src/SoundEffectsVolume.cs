@@ -14,8 +14,8 @@ public class SoundEffectsVolume : MonoBehaviour
         label = GetComponent<UILabel>();
         buttonColor = GetComponent<UIButtonColor>();
 
-        // A missing key reads as 0, so sound effects start shown as off.
-        if (PlayerPrefs.GetFloat("VolumeSoundEffects") == 0) // If volume is turned off
+        // A missing key counts as on, as AudioManager then writes the default volume.
+        if (PlayerPrefs.HasKey("VolumeSoundEffects") && PlayerPrefs.GetFloat("VolumeSoundEffects") == 0) // If volume is turned off
         {
             label.color = Color.black;
             buttonColor.defaultColor = Color.black;

@@ -63,20 +63,23 @@ public class LevelExtrasTests : Play
 	public void L15_ThemeButtonSwitchesThemedSpritesAndBack()
 	{
 		Level(1);
-		SpriteRenderer faded = Find("LevelGraphics/TreeFaded(Clone)").GetComponent<SpriteRenderer>();
-		Assert.Equal("treeFaded", faded.sprite.name);
+		const string faded = "world LevelGraphics/TreeFaded(Clone): treeFaded at ";
+		float time = Time.realtimeSinceStartup;
+		Assert.Contains(faded, Host.Command("look"));
+		Assert.Equal(time, Time.realtimeSinceStartup);
 		Do("key escape", "click OptionsMenu/Theme");
-		Assert.Equal("treeFaded2", faded.sprite.name);
+		Assert.Contains(faded.Replace("treeFaded", "treeFaded2"), Host.Command("look"));
 		Do("click OptionsMenu/Theme");
-		Assert.Equal("treeFaded", faded.sprite.name);
+		Assert.Contains(faded, Host.Command("look"));
 	}
 
 	[Fact]
 	public void L16_SoundsPlayOnTheirSourcesAtTheSavedVolumes()
 	{
+		PlayerPrefs.SetFloat("VolumeSoundEffects", 0);
 		Level(1);
-		Assert.Contains("shown: sound ballHit on BallSource", HitWall());
-		Assert.Contains("shown: sound MomentumBenderDefault on BenderSource", Do("enter MomentumBender/Range", "touch 0 down"));
+		Assert.Contains("shown: sound ballHit on BallSource at volume 0", HitWall());
+		Assert.Contains("shown: sound MomentumBenderDefault on BenderSource at volume 0", Do("enter MomentumBender/Range", "touch 0 down"));
 
 		Do("key escape");
 		foreach (AudioSource source in Get<AudioManager>("AudioManager").aSourcePool)
@@ -84,8 +87,9 @@ public class LevelExtrasTests : Play
 			source.clip = new AudioClip("long", 10);
 			source.Play();
 		}
-		Assert.Contains("shown: sound click on Pool0 at volume 1", Do("click OptionsMenu/Sound"));
 		Assert.Contains("shown: sound click on Pool0 at volume 0", Do("click OptionsMenu/Sound"));
+		Do("click OptionsMenu/Back");
+		Assert.Contains("shown: sound ballHit on BallSource at volume 1", HitWall());
 	}
 
 	[Fact]

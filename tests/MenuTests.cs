@@ -107,11 +107,10 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void M6_MusicAndSoundButtonsFlipColourAndVolumeAndTheStateIsKept()
+	public void M6_MusicAndSoundStartOnAndButtonsFlipColourAndVolumeAndTheStateIsKept()
 	{
-		Do("quit");
-		Start();
 		Assert.Equal(Color.white, Get<UILabel>("Music").color);
+		Assert.Equal(Color.white, Get<UILabel>("Sound").color);
 
 		Do("click Music", "click Sound");
 		Assert.Equal(Color.black, Get<UILabel>("Music").color);
@@ -131,9 +130,10 @@ public class MenuTests : Play
 	[Fact]
 	public void M7_RecordStartsPausesAndResumesAndTheOtherButtonsCallEveryplay()
 	{
+		Assert.Equal(Color.black, Get<UILabel>("Record").color);
 		Do("click Record");
 		Assert.True(Everyplay.IsRecording());
-		Assert.Equal(Color.black, Get<UILabel>("Record").color);
+		Assert.Equal(Color.white, Get<UILabel>("Record").color);
 		Assert.False(Clickable("Record"));
 
 		Find("Record").collider.enabled = true;
