@@ -235,7 +235,9 @@ public static class Scenes
 		GameObject avoid = Make(StaticValues.avoidDeathMenu, tag: StaticValues.avoidDeathMenu);
 		Button(StaticValues.reviveButton, avoid.transform).AddComponent<BuyButton>();
 		GameObject avoidNo = Button("No", avoid.transform);
-		GameObject interfaceAdNo = Button("No", Make(StaticValues.interfaceAd, tag: StaticValues.interfaceAd).transform);
+		GameObject interfaceAd = Make(StaticValues.interfaceAd, tag: StaticValues.interfaceAd);
+		GameObject interfaceAdNo = Button("No", interfaceAd.transform);
+		OnClick(Button("Yes", interfaceAd.transform), GameObject.FindGameObjectWithTag(StaticValues.adsManager).GetComponent<LP_AdsManager>(), "WatchIncentive");
 		GameObject interfaceAdDoneYes = Button("Yes", Make(StaticValues.interfaceAdDone, tag: StaticValues.interfaceAdDone).transform);
 
 		GameObject tutorialPanel = Make(StaticValues.tutorialPanel, tag: StaticValues.tutorialPanel);

@@ -8,19 +8,11 @@ public class LevelTests : Play
 	static int FullStars(Transform row) => row.Cast<Transform>().Count(s => s.GetComponent<UI2DSprite>().sprite2D.name == "starFull");
 	static MenuActivation Menus => Get<MenuActivation>("LevelManager");
 
-	/// <summary>What the incentive popup's No button runs after closing it.</summary>
-	static string NoButtonAction()
+	/// <summary>Opens the level (1 unless given) with the given ad counter, gems and record, and takes
+	/// its four lives.</summary>
+	string LastLife(int deathAdsCounter, int gems = 0, string record = null, int level = 1)
 	{
-		Menus.ToggleIncentiveMenu();
-		string action = Get<UIButton>("InterfaceAd/No").onClick[1].methodName;
-		Menus.ToggleIncentiveMenu();
-		return action;
-	}
-
-	/// <summary>Opens level 1 with the given ad counter, gems and record, and takes three lives.</summary>
-	string LastLife(int deathAdsCounter, int gems = 0, string record = null)
-	{
-		Level(1, deathAdsCounter, gems, record: record);
+		Level(level, deathAdsCounter, gems, record: record);
 		for (int i = 0; i < 3; i++) HitWall();
 		return HitWall();
 	}
@@ -103,9 +95,12 @@ public class LevelTests : Play
 		Assert.DoesNotContain("incentive", thirty);
 		Assert.Equal(0, PlayerPrefs.GetInt("deathAdsCounter"));
 
-		Assert.Contains("shown: incentive ad: none available", LastLife(10));
+		Assert.Contains("shown: incentive ad offered", LastLife(10));
+		Assert.Equal(0f, Time.timeScale);
+		Assert.Contains("shown: sound ballDeath", Do("click InterfaceAd/No"));
 		Assert.Equal(1, Ball.numberOfDeaths);
-		Assert.Equal("NextLevel", NoButtonAction());
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Equal(11, PlayerPrefs.GetInt("deathAdsCounter"));
 
 		LastLife(1, gems: 1, record: "1 1 0 3 ");
 		Assert.NotNull(Find("AvoidDeathMenu"));
@@ -165,14 +160,25 @@ public class LevelTests : Play
 
 		Level(3);
 		Do("enter Objective");
-		Assert.Contains("shown: incentive ad: none available", Do("click NextLevel"));
+		Assert.Contains("shown: incentive ad offered", Do("click NextLevel"));
+		Assert.Null(Find("EndLevelMenu"));
+		Do("click InterfaceAd/No");
 		Assert.Equal(4, Application.loadedLevel);
+		Assert.Equal("4 1 0 0 ", PlayerPrefs.GetString("level_4"));
+
+		Level(3);
+		Do("enter Objective");
+		LP_AdsManager ads = GameObject.FindGameObjectWithTag("AdsManager").GetComponent<LP_AdsManager>();
+		ads.adFailed = true;
+		Do("click NextLevel");
+		Assert.Equal(4, Application.loadedLevel);
+		Assert.False(ads.adFailed);
 
 		Level(6);
 		Do("enter Objective");
 		Assert.False(Clickable("NextLevel"));
-		Menus.ToggleIncentiveMenu();
-		Do("click InterfaceAd/No");
+		Get<NextLevelButton>("NextLevel").NextLevel();
+		Host.Run(Engine.step);
 		Assert.Equal(0, Application.loadedLevel);
 		Assert.Equal("6 1 3 0 ", PlayerPrefs.GetString("level_6"));
 	}
@@ -246,30 +252,19 @@ public class LevelTests : Play
 	[Fact]
 	public void L11_IncentivePopupsRunNextLevelOrTheDeathWhileSwitched()
 	{
-		Level(1);
-		Menus.ToggleIncentiveMenu();
-		Host.Run(0.1f);
-		Assert.NotNull(Find("InterfaceAd"));
-		Assert.Equal(0f, Time.timeScale);
-		Do("click InterfaceAd/No");
-		Assert.Equal(2, Application.loadedLevel);
-		Assert.Equal("2 0 0 0 ", PlayerPrefs.GetString("level_2"));
-
-		Level(1);
-		Menus.SwitchInsentiveButtons(false);
-		Menus.ActivateIncentiveDone();
-		Assert.Equal(0f, Time.timeScale);
+		LastLife(10, level: 3);
+		Do("click InterfaceAd/Yes");
 		Assert.Contains("shown: sound ballDeath", Do("click InterfaceAdDone/Yes"));
 		Assert.Null(Find("InterfaceAdDone"));
-		Assert.Equal(1, Application.loadedLevel);
+		Assert.Equal(1f, Time.timeScale);
 		Assert.Equal(1, Ball.numberOfDeaths);
 
-		Do("wait 2");
-		Menus.SwitchInsentiveButtons(false);
-		Menus.SwitchInsentiveButtons();
-		Host.Run(0.9f);
-		Assert.Equal("DeathSequence", NoButtonAction());
-		Host.Run(0.2f);
-		Assert.Equal("NextLevel", NoButtonAction());
+		// The reset puts the popups back on NextLevel a second after the ball returns.
+		Do("wait 2", "enter Objective", "click NextLevel");
+		Assert.Contains("shown: incentive ad shown", Do("click InterfaceAd/Yes"));
+		Assert.Null(Find("InterfaceAd"));
+		Assert.Equal(0f, Time.timeScale);
+		Do("click InterfaceAdDone/Yes");
+		Assert.Equal(4, Application.loadedLevel);
 	}
 }
