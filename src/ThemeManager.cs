@@ -32,8 +32,9 @@ public class ThemeManager : MonoBehaviour {
 	public void ChangeTheme()
 	{
 		theme = GetNextTheme(theme);
-		// Throws when nothing has subscribed, as the delegate is then null.
-		ChangeThemeEvent(theme);
+		// The delegate is null when nothing has subscribed.
+		if (ChangeThemeEvent != null)
+			ChangeThemeEvent(theme);
 	}
 	
 
