@@ -8,7 +8,7 @@ public class BenderTests : Play
 	static float Dot(Vector2 a, Vector2 b) => a.x * b.x + a.y * b.y;
 
 	[Fact]
-	public void L12_MomentumCatchesSwapsSidesAndReleasesWithTheKeptVelocity()
+	public void MomentumCatchesSwapsSidesAndReleasesWithTheKeptVelocity()
 	{
 		Level(1);
 		HitWall();
@@ -39,7 +39,7 @@ public class BenderTests : Play
 	}
 
 	[Fact]
-	public void L12_PushPullPullsPushesAndSevers()
+	public void PushPullPullsPushesAndSevers()
 	{
 		Level(1);
 		Do("enter Push_PullBender/Range", "touch 0 down");
@@ -66,7 +66,7 @@ public class BenderTests : Play
 	}
 
 	[Fact]
-	public void L12_SwingHangsFlingsOnceWithinTheCoolDownAndDetaches()
+	public void SwingHangsFlingsOnceWithinTheCoolDownAndDetaches()
 	{
 		HangOnSwing();
 		SpringJoint2D joint = Get<SpringJoint2D>("SwingBender");
@@ -80,7 +80,7 @@ public class BenderTests : Play
 	}
 
 	[Fact]
-	public void L12_DirectionalPushesOncePerEntryAlongItsAngle()
+	public void DirectionalPushesOncePerEntryAlongItsAngle()
 	{
 		Level(1);
 		Do("enter DirectionalBender");
@@ -90,7 +90,7 @@ public class BenderTests : Play
 	}
 
 	[Fact]
-	public void L12_ASecondBenderTakesOverOnReleaseOrWallHitAndLetsGoOnExit()
+	public void ASecondBenderTakesOverOnReleaseOrWallHitAndLetsGoOnExit()
 	{
 		Level(1);
 		Do("enter MomentumBender/Range", "touch 0 down", "enter Push_PullBender/Range");

@@ -7,7 +7,7 @@ public class LevelExtrasTests : Play
 	static bool Shows(string name) => Find(name) != null;
 
 	[Fact]
-	public void L13_TutorialsPageThroughSkipAndAreNotShownAgainAfterLevelSix()
+	public void TutorialsPageThroughSkipAndAreNotShownAgainAfterLevelSix()
 	{
 		Level(1, tutorialSeen: 0);
 		Assert.Equal(0f, Time.timeScale);
@@ -37,7 +37,7 @@ public class LevelExtrasTests : Play
 	}
 
 	[Fact]
-	public void L14_BackgroundIsGeneratedBetweenTheLimitsAndCloudsTurnAtTheEdges()
+	public void BackgroundIsGeneratedBetweenTheLimitsAndCloudsTurnAtTheEdges()
 	{
 		Level(1);
 		Transform[] graphics = Find("LevelGraphics").transform.Cast<Transform>().ToArray();
@@ -60,7 +60,7 @@ public class LevelExtrasTests : Play
 	}
 
 	[Fact]
-	public void L15_ThemeButtonSwitchesThemedSpritesAndBack()
+	public void ThemeButtonSwitchesThemedSpritesAndBack()
 	{
 		Level(1);
 		const string faded = "world LevelGraphics/TreeFaded(Clone): treeFaded at ";
@@ -74,7 +74,7 @@ public class LevelExtrasTests : Play
 	}
 
 	[Fact]
-	public void L16_SoundsPlayOnTheirSourcesAtTheSavedVolumes()
+	public void SoundsPlayOnTheirSourcesAtTheSavedVolumes()
 	{
 		PlayerPrefs.SetFloat("VolumeSoundEffects", 0);
 		Level(1);
@@ -93,7 +93,7 @@ public class LevelExtrasTests : Play
 	}
 
 	[Fact]
-	public void L17_PlankAndBubbleMoveBackAndForthAndTheBallSpeedIsCapped()
+	public void PlankAndBubbleMoveBackAndForthAndTheBallSpeedIsCapped()
 	{
 		Level(1);
 		var plank = Track(() => Find("Plank").transform.position.x, 6);
@@ -104,7 +104,7 @@ public class LevelExtrasTests : Play
 	}
 
 	[Fact]
-	public void L18_LineIsDrawnToTheBenderUntilStopped()
+	public void LineIsDrawnToTheBenderUntilStopped()
 	{
 		Level(1);
 		var go = new GameObject("Line");

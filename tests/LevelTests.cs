@@ -18,7 +18,7 @@ public class LevelTests : Play
 	}
 
 	[Fact]
-	public void L1_LevelStartShowsTheStatsAndHoldsTheBallThreeSecondsOfGameTime()
+	public void LevelStartShowsTheStatsAndHoldsTheBallThreeSecondsOfGameTime()
 	{
 		Level(1, tutorialSeen: 0, record: "1 1 0 5 ");
 		Assert.Equal("Level 1", Get<UILabel>("StatsBar/Level").text);
@@ -34,7 +34,7 @@ public class LevelTests : Play
 	}
 
 	[Fact]
-	public void L2_AWallHitTakesOneLifeAStarPlacesTheSplashAndBounces()
+	public void AWallHitTakesOneLifeAStarPlacesTheSplashAndBounces()
 	{
 		Level(1);
 		Vector2 above = BallAt + new Vector2(0, 1);
@@ -58,7 +58,7 @@ public class LevelTests : Play
 	}
 
 	[Fact]
-	public void L3_TheFourthHitOrLeavingTheFieldKillsAndResetsTheBall()
+	public void TheFourthHitOrLeavingTheFieldKillsAndResetsTheBall()
 	{
 		Level(1);
 		Everyplay.StartRecording();
@@ -86,7 +86,7 @@ public class LevelTests : Play
 	}
 
 	[Fact]
-	public void L4_OnTheLastLifeTheAdCounterAndGemsPickTheOutcome()
+	public void OnTheLastLifeTheAdCounterAndGemsPickTheOutcome()
 	{
 		string thirty = LastLife(30);
 		Assert.NotNull(Find("AvoidDeathMenu"));
@@ -111,7 +111,7 @@ public class LevelTests : Play
 	}
 
 	[Fact]
-	public void L5_ReviveSpendsAGemForThreeLivesAndNoLetsTheBallDie()
+	public void ReviveSpendsAGemForThreeLivesAndNoLetsTheBallDie()
 	{
 		LastLife(30, gems: 1);
 		Do("click Revive_Button");
@@ -128,7 +128,7 @@ public class LevelTests : Play
 	}
 
 	[Fact]
-	public void L6_TheObjectiveEndsTheLevelKeepingTheBestStars()
+	public void TheObjectiveEndsTheLevelKeepingTheBestStars()
 	{
 		Level(1, record: "1 1 3 0 ");
 		Do("key escape", "click OptionsMenu/Record", "key escape", "enter MomentumBender/Range");
@@ -149,7 +149,7 @@ public class LevelTests : Play
 	}
 
 	[Fact]
-	public void L7_NextLevelSavesUnlocksAndLoadsTheNextScene()
+	public void NextLevelSavesUnlocksAndLoadsTheNextScene()
 	{
 		Level(1);
 		Do("enter Objective");
@@ -200,7 +200,7 @@ public class LevelTests : Play
 	}
 
 	[Fact]
-	public void L8_RetryFromTheEndMenuAndFromTheOptionsMenuResetsTheBall()
+	public void RetryFromTheEndMenuAndFromTheOptionsMenuResetsTheBall()
 	{
 		Level(1);
 		HitWall();
@@ -221,7 +221,7 @@ public class LevelTests : Play
 	}
 
 	[Fact]
-	public void L9_MainMenuSavesTheLevelStatsThatThePickerThenShows()
+	public void MainMenuSavesTheLevelStatsThatThePickerThenShows()
 	{
 		Level(1);
 		for (int i = 0; i < 4; i++) HitWall();
@@ -231,7 +231,7 @@ public class LevelTests : Play
 	}
 
 	[Fact]
-	public void L10_EscapePausesAndResumesUnlessAnotherMenuIsUp()
+	public void EscapePausesAndResumesUnlessAnotherMenuIsUp()
 	{
 		Level(1);
 		Do("key escape");
@@ -250,7 +250,7 @@ public class LevelTests : Play
 	}
 
 	[Fact]
-	public void L11_IncentivePopupsRunNextLevelOrTheDeathWhileSwitched()
+	public void IncentivePopupsRunNextLevelOrTheDeathWhileSwitched()
 	{
 		LastLife(10, level: 3);
 		Do("click InterfaceAd/Yes");

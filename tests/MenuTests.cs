@@ -8,7 +8,7 @@ public class MenuTests : Play
 	static int Tagged(string tag) => Engine.Objects.Count(g => g.tag == tag);
 
 	[Fact]
-	public void M1_StartMakesThePersistentManagersOnce()
+	public void StartMakesThePersistentManagersOnce()
 	{
 		Assert.Equal(60, Application.targetFrameRate);
 		AudioSource music = Find("LevelMusic(Clone)").audio;
@@ -25,7 +25,7 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void M2_ProgressIsSavedAndReadBackAtTheNextStart()
+	public void ProgressIsSavedAndReadBackAtTheNextStart()
 	{
 		string[] saved = File.ReadAllLines(prefs);
 		Assert.Contains("level_1\tstring\t1 1 0 0 ", saved);
@@ -40,7 +40,7 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void M2_AFileWithFewerLevelsGetsTheMissingOnesAppended()
+	public void AFileWithFewerLevelsGetsTheMissingOnesAppended()
 	{
 		File.WriteAllLines(prefs, Enumerable.Range(1, 4).Select(i => "level_" + i + "\tstring\t" + i + " 1 2 0 "));
 		Start();
@@ -49,7 +49,7 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void M3_PickerShowsUnlockedLevelsWithStarsAndDeathsAndPagesBetweenPanels()
+	public void PickerShowsUnlockedLevelsWithStarsAndDeathsAndPagesBetweenPanels()
 	{
 		PlayerPrefs.SetString("level_1", "1 1 3 2 ");
 		PlayerPrefs.SetString("level_2", "2 1 1 0 ");
@@ -81,7 +81,7 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void M4_AnUnlockedLevelButtonLoadsItsSceneAndALockedOneDoesNothing()
+	public void AnUnlockedLevelButtonLoadsItsSceneAndALockedOneDoesNothing()
 	{
 		Do("click Play");
 		Assert.StartsWith("cannot click Level_2: not clickable", Host.Command("click Level_2"));
@@ -91,7 +91,7 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void M5_DeleteDataResetsProgressAchievementsAndTutorial()
+	public void DeleteDataResetsProgressAchievementsAndTutorial()
 	{
 		Level(3, tutorialSeen: 4);
 		Do("key escape", "click OptionsMenu/MainMenu", "click VisitUs");
@@ -107,7 +107,7 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void M6_MusicAndSoundStartOnAndButtonsFlipColourAndVolumeAndTheStateIsKept()
+	public void MusicAndSoundStartOnAndButtonsFlipColourAndVolumeAndTheStateIsKept()
 	{
 		Assert.Equal(Color.white, Get<UILabel>("Music").color);
 		Assert.Equal(Color.white, Get<UILabel>("Sound").color);
@@ -128,7 +128,7 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void M7_RecordStartsPausesAndResumesAndTheOtherButtonsCallEveryplay()
+	public void RecordStartsPausesAndResumesAndTheOtherButtonsCallEveryplay()
 	{
 		Assert.Equal(Color.black, Get<UILabel>("Record").color);
 		Do("click Record");
@@ -150,14 +150,14 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void M8_VisitUsOpensTheDeveloperPageAndUnlocksTheFirstAchievement()
+	public void VisitUsOpensTheDeveloperPageAndUnlocksTheFirstAchievement()
 	{
 		Assert.Contains("shown: url https://", Do("click VisitUs"));
 		Assert.Contains("Achievement_1\tint\t1", File.ReadAllLines(prefs));
 	}
 
 	[Fact]
-	public void M9_ExitAndEscapeOnTheMainMenuQuitButEscapeInALevelPauses()
+	public void ExitAndEscapeOnTheMainMenuQuitButEscapeInALevelPauses()
 	{
 		Do("click Exit");
 		Assert.True(Engine.quit);
@@ -174,7 +174,7 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void M10_NavigationButtonsActAfterTheirRealTimeDelayAndSetTimeInLevels()
+	public void NavigationButtonsActAfterTheirRealTimeDelayAndSetTimeInLevels()
 	{
 		Engine.SendMessage(Find("Play"), "OnClick");
 		Host.Run(0.15f);
@@ -194,7 +194,7 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void M11_MenuDecorationMovesToItsEndAndBack()
+	public void MenuDecorationMovesToItsEndAndBack()
 	{
 		var title = Track(() => Find("Title").transform.localPosition.y, 4);
 		Assert.True(title.top > 5.4f && title.lowAfterTop < 3.6f, title.ToString());
