@@ -33,7 +33,7 @@ public class ConnectionReceiver : MonoBehaviour
 		if (coll.gameObject.CompareTag("Wall"))
 		{
 			// Si calcola l'angolo fra wall e ball (sarà fondamentale per le due feature aggiuntive)
-			float angle = StaticValues.Point_Origin_XaxisAngle(coll.contacts[0].point, (Vector2) selfTransform.position);
+			float angle = StaticValues.Point_Origin_XaxisAngle(coll.contacts[0].point, selfTransform.position);
 			// wasHit debounces contact: at most one life is lost per 0.1 s, the window set by
 			// Wait.
 			if (!wasHit)

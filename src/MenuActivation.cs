@@ -20,8 +20,8 @@ public class MenuActivation : MonoBehaviour
     UIButton incentiveAdDoneButton;
 
     // NextLevelFunctions (saves the onclick functions contained in buttons so we can restore them later)
-    object nextLevelFunction;
-    object deathSequenceFunction;
+    EventDelegate nextLevelFunction;
+    EventDelegate deathSequenceFunction;
 
     public bool aMenuisActive;
 
@@ -172,14 +172,14 @@ public class MenuActivation : MonoBehaviour
         {
             incentiveAdNoButton.onClick.Remove(incentiveAdNoButton.onClick[1]);
             incentiveAdDoneButton.onClick.Remove(incentiveAdDoneButton.onClick[1]);
-            incentiveAdNoButton.onClick.Add((EventDelegate)nextLevelFunction);
-            incentiveAdDoneButton.onClick.Add((EventDelegate)nextLevelFunction);
+            incentiveAdNoButton.onClick.Add(nextLevelFunction);
+            incentiveAdDoneButton.onClick.Add(nextLevelFunction);
         }
 
         else
         {
-            incentiveAdDoneButton.onClick.Add((EventDelegate)deathSequenceFunction);
-            incentiveAdNoButton.onClick.Add((EventDelegate)deathSequenceFunction);
+            incentiveAdDoneButton.onClick.Add(deathSequenceFunction);
+            incentiveAdNoButton.onClick.Add(deathSequenceFunction);
             incentiveAdNoButton.onClick.Remove(incentiveAdNoButton.onClick[1]);
             incentiveAdDoneButton.onClick.Remove(incentiveAdDoneButton.onClick[1]);
         }

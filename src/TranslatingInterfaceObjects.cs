@@ -17,12 +17,12 @@ public class TranslatingInterfaceObjects : MonoBehaviour
         targetPos = endingPos;
         selfTransform = transform;
 
-        startingPos = (Vector2)camera.WorldToScreenPoint(selfTransform.position);
+        startingPos = camera.WorldToScreenPoint(selfTransform.position);
     }
 
     void Update()
     {
-        screenSpacePosition = (Vector2)camera.WorldToScreenPoint(selfTransform.position);	
+        screenSpacePosition = camera.WorldToScreenPoint(selfTransform.position);	
 		selfY = screenSpacePosition.y;
 		
 		// Turns around within 10 pixels of the target, because MoveTowards may stop short of the
