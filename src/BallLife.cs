@@ -72,12 +72,12 @@ public class BallLife : MonoBehaviour
 		soundEffects = GetComponent<SoundEffectsBase>();
 		
 		// Campo per la gestione dei limiti di gioco della palla
-		maxLife = 4;
+		maxLife = StaticValues.maxLife;
 		// There are 4 lives and 3 stars. After the first wall hit, stars equal remaining lives (3,
 		// 2, 1), and the fourth hit ends the life.
 		currentLife = maxLife;
 		
-		maxStars = 3;
+		maxStars = StaticValues.maxStars;
 		numberOfStarsCurrent = maxStars;
 		
 		selfTransform = transform;
@@ -105,7 +105,7 @@ public class BallLife : MonoBehaviour
 	private void Update()
 	{
 		// Leaving the field starts death once; isDead blocks repeats while the animation runs.
-		if (selfTransform.position.x > 24.5f || selfTransform.position.x < - 24.5f ||
+		if (selfTransform.position.x > StaticValues.rightBoundary || selfTransform.position.x < StaticValues.leftBoundary ||
 		    selfTransform.position.y > upperLimit || selfTransform.position.y < bottomLimit)
 		{
 			if(!isDead)

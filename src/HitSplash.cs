@@ -40,7 +40,7 @@ public class HitSplash : MonoBehaviour
 		animator.SetTrigger(hitParamHash);
 		
 		//Punto di reset post animazione
-		StartCoroutine(Wait(0.4f));
+		StartCoroutine(Wait(StaticValues.hitSplashAnimationDuration));
 	}
 	
 	

@@ -30,16 +30,16 @@ public class LevelPanels : MonoBehaviour
             {  
                 // Child names are expected to start with a six-character prefix followed by the
                 // scene number, so "Level_12" reads scene 12.
-                if (levelStatisticsManager.ReadStatisticField(2, int.Parse(child.name.Substring(6))) == 1) // The level is accessible
+                if (levelStatisticsManager.ReadStatisticField(StaticValues.fieldPositionLevelUnlocked, int.Parse(child.name.Substring(6))) == 1) // The level is accessible
                 {
                     child.gameObject.collider.enabled = true;
                     levelsActivated++;
 
                     // Sorts the stars
-                    levelStars.Add(levelStatisticsManager.ReadStatisticField(3, int.Parse(child.name.Substring(6))));
+                    levelStars.Add(levelStatisticsManager.ReadStatisticField(StaticValues.fieldPositionStars, int.Parse(child.name.Substring(6))));
 
                     // Sorts the deaths
-                    levelDeaths.Add(levelStatisticsManager.ReadStatisticField(4, int.Parse(child.name.Substring(6))));
+                    levelDeaths.Add(levelStatisticsManager.ReadStatisticField(StaticValues.fieldPositionDeaths, int.Parse(child.name.Substring(6))));
                 }
 
                 else child.gameObject.collider.enabled = false;
@@ -100,7 +100,7 @@ public class LevelPanels : MonoBehaviour
         {
             if (gridLength * activePanel + i < levelStars.Count)
             {
-                for (int j = 0; j < 3; j++)
+                for (int j = 0; j < StaticValues.maxStars; j++)
                 {
                     // Shows j full stars, so a value of 2 gives full, full, empty across the three
                     // child sprites.

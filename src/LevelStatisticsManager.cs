@@ -126,15 +126,15 @@ public class LevelStatisticsManager : MonoBehaviour
     /// </summary>
     public void EndLevelSequence()
     {
-        ModifyStatisticsField(3, Application.loadedLevel, ballLife.numberOfStarsPrevious);
-        ModifyStatisticsField(4, Application.loadedLevel, ballLife.numberOfDeaths);
+        ModifyStatisticsField(StaticValues.fieldPositionStars, Application.loadedLevel, ballLife.numberOfStarsPrevious);
+        ModifyStatisticsField(StaticValues.fieldPositionDeaths, Application.loadedLevel, ballLife.numberOfDeaths);
 
         // Earning at least one star unlocks the next level; the bound check skips unlocking past
         // the last scene.
         if (ballLife.numberOfStarsPrevious > 0 && Application.loadedLevel < Application.levelCount - 1)
         {
-            ModifyStatisticsField(2, Application.loadedLevel, 1);
-            ModifyStatisticsField(2, Application.loadedLevel + 1, 1);
+            ModifyStatisticsField(StaticValues.fieldPositionLevelUnlocked, Application.loadedLevel, 1);
+            ModifyStatisticsField(StaticValues.fieldPositionLevelUnlocked, Application.loadedLevel + 1, 1);
 
             // The unlocked next level is written too, because the line below saves only the
             // current level.
@@ -233,7 +233,7 @@ public class LevelStatisticsManager : MonoBehaviour
             if (i > savedLevelLength)
                 levels.Add(i + " 0 0 0 ");
 
-            else if (ReadStatisticField(2, levels.Count - 1) == 1)
+            else if (ReadStatisticField(StaticValues.fieldPositionLevelUnlocked, levels.Count - 1) == 1)
                 levels.Add(i + " 1 0 0 ");
 
             else levels.Add(i + " 0 0 0 ");
