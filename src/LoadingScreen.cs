@@ -10,7 +10,7 @@ public class LoadingScreen : MonoBehaviour {
 	}
 	IEnumerator Delay(float delay) {
 		// WaitForSeconds won't count in Time.scale is set to 0...thus we use WaitForRealSeconds.
-		yield return WaitForRealSeconds(1.0f);
+		yield return WaitForRealSeconds(delay);
 		
 		gameObject.SetActive(false);
 	}
